@@ -189,6 +189,8 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
             // WinState "0" means the draw is still open for entry. "1" means the numbers are
             // complete. Any other value means prizes have been calculated. In both closed states
             // the entry and confirm buttons are hidden.
+            // The confirm and submit handlers finish the draw under this number.
+            Session["tmwinno"] = mydata["tmwinno"].ToString();
             if (mydata["WinState"].ToString() == "0")
             {
                 HtmlTableCell cellA = (HtmlTableCell)Table1.Rows[0].Controls[0];

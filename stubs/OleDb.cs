@@ -113,25 +113,33 @@ namespace System.Data.OleDb
             set { Inner.Transaction = value.Inner; }
         }
 
-        // Values bind by position to the "?" marks, whatever name they are given.
-        public SqliteParameterCollection Parameters
-        {
-            get { return Inner.Parameters; }
-        }
+        public readonly OleDbParameterCollection Parameters = new OleDbParameterCollection();
 
         public OleDbDataReader ExecuteReader()
         {
-            return new OleDbDataReader((SqliteDataReader)Run(delegate { return Inner.ExecuteReader(); }));
+            return new OleDbDataReader((SqliteDataReader)Run(delegate { Bind(); return Inner.ExecuteReader(); }));
         }
 
         public int ExecuteNonQuery()
         {
-            return (int)Run(delegate { return Inner.ExecuteNonQuery(); });
+            return (int)Run(delegate { Bind(); return Inner.ExecuteNonQuery(); });
         }
 
         public object ExecuteScalar()
         {
-            return Run(delegate { return Inner.ExecuteScalar(); });
+            return Run(delegate { Bind(); return Inner.ExecuteScalar(); });
+        }
+
+        // Values bind by position to the "?" marks, whatever name they are given: Mono.Data.Sqlite
+        // falls back to the position of a parameter whose name the SQL does not hold, and keeps one
+        // parameter a name, so each gets a name of its own.
+        internal void Bind()
+        {
+            Inner.Parameters.Clear();
+            for (int i = 0; i < Parameters.Values.Count; i++)
+            {
+                Inner.Parameters.AddWithValue("@" + i, Parameters.Values[i]);
+            }
         }
 
         // The database's errors reach the pages as OleDbException, the type that they catch.
@@ -145,6 +153,21 @@ namespace System.Data.OleDb
             {
                 throw new OleDbException(ex.Message, ex);
             }
+        }
+    }
+
+    public sealed class OleDbParameterCollection
+    {
+        internal readonly System.Collections.Generic.List<object> Values = new System.Collections.Generic.List<object>();
+
+        public void AddWithValue(string parameterName, object value)
+        {
+            Values.Add(value);
+        }
+
+        public void Clear()
+        {
+            Values.Clear();
         }
     }
 
@@ -189,13 +212,13 @@ namespace System.Data.OleDb
 
         public int Fill(DataSet dataSet, string srcTable)
         {
-            return (int)OleDbCommand.Run(delegate { return new SqliteDataAdapter(SelectCommand.Inner).Fill(dataSet, srcTable); });
+            return (int)OleDbCommand.Run(delegate { SelectCommand.Bind(); return new SqliteDataAdapter(SelectCommand.Inner).Fill(dataSet, srcTable); });
         }
 
         // Fills only the rows from startRecord on, at most maxRecords of them.
         public int Fill(DataSet dataSet, int startRecord, int maxRecords, string srcTable)
         {
-            return (int)OleDbCommand.Run(delegate { return new SqliteDataAdapter(SelectCommand.Inner).Fill(dataSet, startRecord, maxRecords, srcTable); });
+            return (int)OleDbCommand.Run(delegate { SelectCommand.Bind(); return new SqliteDataAdapter(SelectCommand.Inner).Fill(dataSet, startRecord, maxRecords, srcTable); });
         }
     }
 }
