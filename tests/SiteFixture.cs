@@ -84,6 +84,32 @@ public sealed class SiteFixture : IDisposable
         Sql($"INSERT INTO ManageUser (AdminId, AdminPassword, AdminName, AdminLevel, AdminHelper, CoNo, class_id, ChipList, ParentId) VALUES ('{adminId}', 'pw', 'N{adminId}', {level}, {helper}, '{coNo}', '{classId}', {chipList}, '{parentId}')");
     }
 
+    // Below the company's administrator, the chain of a shareholder, a general agent, an agent and a
+    // member, whose ids are "S", "G", "T" and "M" followed by the name and the company.
+    public void AddChain(string coNo, string name)
+    {
+        string parent = "a" + coNo, classId = coNo + name;
+        foreach (var (level, kind) in new[] { (1, "S"), (2, "G"), (3, "T"), (4, "M") })
+        {
+            classId += kind;
+            AddAccount(kind + name + coNo, level, coNo, classId, parent);
+            parent = kind + name + coNo;
+        }
+    }
+
+    // One settled bet of a chain's member: its amount tmje, and at every level the result win, the
+    // rebate 1, the share 2 and the share's amount tmje / 10.
+    public void Settle(string game, string coNo, string name, string dateNo, string date, double tmje, double win)
+    {
+        string ids = $"'M{name}{coNo}', '{coNo}', 'S{name}{coNo}', 'G{name}{coNo}', 'T{name}{coNo}'";
+        Sql($"INSERT INTO {game}Win (tmDateNo, tmje, UserId, CoNo) VALUES ('{dateNo}', {tmje}, 'M{name}{coNo}', '{coNo}');"
+            + $"INSERT INTO {game}WinManage (tmSysNo, tmDateNo, tmDate, userDate, TmClassName, TmTypePl, tmnouser, tmnoMemo, tmje, TmTypeFs, tmwin, tmwinje, tmjesum, tmfsje, "
+            + "tmwinjeA, tmwinjeB, tmwinjeC, tmwinjeD, tmfsjeA, tmfsjeB, tmfsjeC, tmfsjeD, PercentNum, PercentNumA, PercentNumB, PercentNumC, TmjePercentA, TmjePercentB, TmjePercentC, TmjePercentD, "
+            + "TmTypeFsA, TmTypeFsB, TmTypeFsC, TmTypeFsD, UserLevel, ChipSupplement, UserId, CoNo, AdminIdA, AdminIdB, AdminIdC) "
+            + $"VALUES (last_insert_rowid(), '{dateNo}', '{date}', '{date} 10:00:00', '特码', 42, 0, '12', {tmje}, 1, 1, {win}, {win - 1}, 1, "
+            + $"{win}, {win}, {win}, {win}, 1, 1, 1, 1, 2, 2, 2, 2, {tmje / 10}, {tmje / 10}, {tmje / 10}, {tmje / 10}, 1, 1, 1, 1, 0, 0, {ids})");
+    }
+
     public Browser SignIn(string adminId, string password = "pw")
     {
         Browser browser = new Browser(BaseUrl);
