@@ -5,7 +5,7 @@
 <body>
 <form id="form1" runat="server">
 <table id="TableA" runat="server" class="m_tab">
-  <tr class="m_title"><td colspan="15"><asp:Label ID="LabAdminLevel" runat="server" /> <asp:Label ID="TxtUserId" runat="server" /> <asp:Label ID="date_start" runat="server" /> 至 <asp:Label ID="date_end" runat="server" /> 第 <select id="DDPage" runat="server" onchange="var u = new URL(location.href); u.searchParams.set('Pageid', this.value); location.href = u;"></select> 页 / 共 <asp:Label ID="ContSumPage" runat="server" /> 页</td></tr>
+  <tr class="m_title"><td colspan="15"><asp:Label ID="LabAdminLevel" runat="server" /> <asp:Label ID="TxtUserId" runat="server" /> <asp:Label ID="date_start" runat="server" /> 至 <asp:Label ID="date_end" runat="server" /> 第 <select id="DDPage" runat="server" onchange="var u = new window.URL(location.href); u.searchParams.set('Pageid', this.value); location.href = u;"></select> 页 / 共 <asp:Label ID="ContSumPage" runat="server" /> 页</td></tr>
   <tr class="m_title"><td>注单号</td><td>类别</td><td>盘</td><td>内容</td><td>投注金额</td><td>实际金额</td><td>退水率</td><td>退水</td><td>结果</td><td>占成</td><td>占成金额</td><td>上级退水</td><td>上级结果</td><td>上缴</td><td>所得</td></tr>
 </table>
 </form>

@@ -5,7 +5,7 @@
 <body>
 <form id="form1" runat="server">
 <table id="TableA" runat="server" class="m_tab">
-  <tr class="m_title"><td colspan="11"><asp:Label ID="Label1" runat="server" Text="今日" /> <asp:Label ID="TableTit" runat="server" /> 第 <select id="DDPage" runat="server" onchange="var u = new URL(location.href); u.searchParams.set('Pageid', this.value); location.href = u;"></select> 页 / 共 <asp:Label ID="ContSumPage" runat="server" /> 页</td></tr>
+  <tr class="m_title"><td colspan="11"><asp:Label ID="Label1" runat="server" Text="今日" /> <asp:Label ID="TableTit" runat="server" /> 第 <select id="DDPage" runat="server" onchange="var u = new window.URL(location.href); u.searchParams.set('Pageid', this.value); location.href = u;"></select> 页 / 共 <asp:Label ID="ContSumPage" runat="server" /> 页</td></tr>
   <tr class="m_title"><td>帐号</td><td>名称</td><td>上级</td><td>笔数</td><td>投注金额</td><td>实际金额</td><td>退水</td><td>结果</td><td>占成</td><td>占成金额</td><td id="TDMxData" runat="server">明细</td></tr>
 </table>
 </form>
