@@ -24,7 +24,7 @@ namespace System.Data.OleDb
         }
     }
 
-    public sealed class OleDbConnection : IDisposable
+    public sealed class OleDbConnection
     {
         internal readonly SqliteConnection Inner;
 
@@ -49,11 +49,6 @@ namespace System.Data.OleDb
         public void Close()
         {
             Inner.Close();
-        }
-
-        public void Dispose()
-        {
-            Inner.Dispose();
         }
 
         // SQLite isolates every transaction fully; Mono.Data.Sqlite refuses ReadUncommitted, which
