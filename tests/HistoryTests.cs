@@ -62,17 +62,20 @@ public class HistoryTests
     {
         string coNo = site.NewCompany(), other = site.NewCompany();
         site.AddChain(coNo, "x");
+        site.AddChain(coNo, "y");
         site.AddChain(other, "x");
         site.Settle("d3", coNo, "x", "26001", "2026-12-07", 100, 30);
-        site.Settle("d3", coNo, "x", "26001", "2026-12-07", 50, 30);
+        site.Settle("d3", coNo, "y", "26001", "2026-12-07", 50, 30);
         site.Settle("d3", coNo, "x", "26002", "2026-12-08", 10, 30);
         site.Settle("d3", other, "x", "26001", "2026-12-07", 9, 9);
 
         Browser browser = site.SignIn("a" + coNo);
         Page page = browser.Get("zhistory_data.aspx?gt=d3");
+        Assert.Equal(4, page.Rows().Count);
+        Assert.Equal(new[] { "26002", "26001" }, page.Rows().Take(2).Select(row => row[2]));
         browser.Post(page, new Dictionary<string, string> { ["26001"] = "on", ["ButDelete"] = "删除" });
 
-        Assert.Equal($"26001|100.0|Mx{coNo}\n26001|50.0|Mx{coNo}",
+        Assert.Equal($"26001|100.0|Mx{coNo}\n26001|50.0|My{coNo}",
             site.Sql($"SELECT tmDateNo, tmje, UserId FROM D3ChipCopy WHERE CoNo='{coNo}' ORDER BY tmSysNo"));
         Assert.Equal("26002", site.Sql($"SELECT group_concat(tmDateNo) FROM d3Win WHERE CoNo='{coNo}'"));
         Assert.Equal("26002", site.Sql($"SELECT group_concat(tmDateNo) FROM d3WinManage WHERE CoNo='{coNo}'"));

@@ -63,14 +63,14 @@ CREATE VIEW V_ZhWinSum_SuperD AS SELECT CoNo, ChipType, Adminid, Adminname, User
   tmwinje, tmjesum, tmfsje, PercentNum, TmjePercent FROM V_ZhWinManageSum_SpuerD WHERE date(tmDate) = date('now', 'localtime');
 -- The administrator's view of one game's periods.
 CREATE VIEW V_TmWinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  v.AdminIdA AS UserId, u.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
   FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 0;
 CREATE VIEW V_D3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  v.AdminIdA AS UserId, u.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
   FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 1;
 CREATE VIEW V_P3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  v.AdminIdA AS UserId, u.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
   FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 2;
