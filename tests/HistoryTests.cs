@@ -64,6 +64,9 @@ public class HistoryTests
         site.AddChain(coNo, "x");
         site.AddChain(coNo, "y");
         site.AddChain(other, "x");
+        // Chain y's shareholder is under a second administrator of the company.
+        site.AddAccount("b" + coNo, 0, coNo, coNo + "b", null);
+        site.Sql($"UPDATE ManageUser SET ParentId='b{coNo}' WHERE AdminId='Sy{coNo}'");
         site.Settle("d3", coNo, "x", "26001", "2026-12-07", 100, 30);
         site.Settle("d3", coNo, "y", "26001", "2026-12-07", 50, 30);
         site.Settle("d3", coNo, "x", "26002", "2026-12-08", 10, 30);

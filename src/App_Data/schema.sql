@@ -61,16 +61,17 @@ CREATE VIEW V_ZhWinSum_SuperC AS SELECT CoNo, ChipType, Adminid, Adminname, User
   tmwinje, tmjesum, tmfsje, PercentNum, TmjePercent FROM V_ZhWinManageSum_SpuerC WHERE date(tmDate) = date('now', 'localtime');
 CREATE VIEW V_ZhWinSum_SuperD AS SELECT CoNo, ChipType, Adminid, Adminname, UserId, username, class_id, tmnumber, tmje,
   tmwinje, tmjesum, tmfsje, PercentNum, TmjePercent FROM V_ZhWinManageSum_SpuerD WHERE date(tmDate) = date('now', 'localtime');
--- The administrator's view of one game's periods.
-CREATE VIEW V_TmWinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+-- The administrator's view of one game's periods. Its list and delete take a period of the whole company,
+-- so the account columns that the list groups by are the company's: one row a period.
+CREATE VIEW V_TmWinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, v.CoNo AS Adminname,
+  v.CoNo AS UserId, v.CoNo AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
-  FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 0;
-CREATE VIEW V_D3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+  FROM v_zhwinmanage v WHERE v.ChipType = 0;
+CREATE VIEW V_D3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, v.CoNo AS Adminname,
+  v.CoNo AS UserId, v.CoNo AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
-  FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 1;
-CREATE VIEW V_P3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, a.AdminName AS Adminname,
-  u.ParentId AS UserId, a.AdminName AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
+  FROM v_zhwinmanage v WHERE v.ChipType = 1;
+CREATE VIEW V_P3WinManageSum_SpuerA AS SELECT v.CoNo, v.tmDateNo, v.tmDate AS TmDate, v.CoNo AS Adminname,
+  v.CoNo AS UserId, v.CoNo AS username, 1 AS tmnumber, v.tmje, v.tmwinjeA AS tmwinje, v.tmwinjeA - v.tmfsjeA AS tmjesum,
   v.tmfsjeA AS tmfsje, v.PercentNumA AS PercentNum, v.TmjePercentA AS TmjePercent
-  FROM v_zhwinmanage v JOIN ManageUser u ON u.AdminId = v.AdminIdA JOIN ManageUser a ON a.AdminId = u.ParentId WHERE v.ChipType = 2;
+  FROM v_zhwinmanage v WHERE v.ChipType = 2;
