@@ -23,11 +23,11 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
 
 
         // Only administrators with level "0" may use this page. Others are sent back one history
-        // entry.
+        // entry, and the request ends here, before any button's handler runs.
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
-            return;
+            Response.End();
         }
         // 49 entries, indexes 0 to 48, each set to one of three ball images.
         imagesball = new string[49];
@@ -93,11 +93,17 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
         // The connection is opened only for the first-load read and closed before the event
         // handlers run. The handlers open it again themselves.
         myConnection.Open();
-        if (!Page.IsPostBack)
+        try
         {
-            ImageShow();
+            if (!Page.IsPostBack)
+            {
+                ImageShow();
+            }
         }
-        myConnection.Close();
+        finally
+        {
+            myConnection.Close();
+        }
     }
 
     #region Web Form Designer generated code
@@ -173,9 +179,9 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
     #endregion
 
     /// <summary>
-    /// Fills the heading, the seven boxes and the derived-trait labels from TmNoWin for the
-    /// operator in Session["CoNo"]. If several rows match, the last one read wins. If none match,
-    /// the controls keep their current values.
+    /// Fills the heading, the seven boxes, the ball counter and the derived-trait labels from
+    /// TmNoWin for the operator in Session["CoNo"]. If several rows match, the last one read wins.
+    /// If none match, the controls keep their current values.
     /// </summary>
     private void ImageShow()
     {
@@ -213,6 +219,15 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
             TextBox5.Text = mydata["TmZme"].ToString();
             TextBox6.Text = mydata["TmZmf"].ToString();
             TextBox7.Text = mydata["TmZm"].ToString();
+            // The ball counter goes on after the last box saved with a ball; a box not yet
+            // entered is saved as "0".
+            int nn = 0;
+            for (int Box = 1; Box <= 7; Box++)
+            {
+                TextBox TempText = (TextBox)FindControl("TextBox" + Box.ToString());
+                if (TempText.Text != "" && TempText.Text != "0") nn = Box;
+            }
+            TmNoN.Text = nn.ToString();
 
 
 
@@ -348,8 +363,6 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
                 SystemItemClass WinNoClass = new SystemItemClass(Application["TimeZone"].ToString());
                 WinNoClass.WinNoOpen_Single(tempB1, tempB2, tempB3, tempB4, tempB5, tempB6, tempB7, "tm", Session["CoNo"].ToString(), Session["AdminId"].ToString(), myConnection);
             }
-
-            myConnection.Close();
         }
         catch (OleDbException ex)
         {
@@ -360,6 +373,10 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
 
     }
@@ -431,7 +448,6 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
                 TmOk.Visible = false;
                 Response.Write("<script>alert('开奖结果完成！可以进行计算派奖！')</script>");
             }
-            myConnection.Close();
         }
         
         catch (OleDbException ex)
@@ -441,6 +457,10 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
 
     }
@@ -489,17 +509,16 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
                 return;
             myConnection.Open();
             SystemItemClass WinNoClass = new SystemItemClass(Application["TimeZone"].ToString());
-            // The result of this save is not checked. The draw is still marked finished next,
-            // provided WinNoOpen_Success returns true.
-            WinNoClass.WinNoAllOpen_Tm(temb1, temb2, temb3, temb4, temb5, temb6, temb7, Session["CoNo"].ToString(), Session["AdminId"].ToString(), myConnection);
-            if (WinNoClass.WinNoOpen_Success(false, 0, Session["tmwinno"].ToString(), "tm", Session["CoNo"].ToString(), Session["AdminId"].ToString(), myConnection))
+            // The draw is marked finished only when the save stored the numbers, which it does
+            // while the draw is still open.
+            if (WinNoClass.WinNoAllOpen_Tm(temb1, temb2, temb3, temb4, temb5, temb6, temb7, Session["CoNo"].ToString(), Session["AdminId"].ToString(), myConnection)
+                && WinNoClass.WinNoOpen_Success(false, 0, Session["tmwinno"].ToString(), "tm", Session["CoNo"].ToString(), Session["AdminId"].ToString(), myConnection))
             {
                 ImageShow();
                 TmCancel.Visible = false;
                 TmOk.Visible = false;
                 Response.Write("<script>alert('开奖结果完成！可以进行计算派奖！')</script>");
             }
-            myConnection.Close();
         }
         catch (OleDbException ex)
         {
@@ -508,6 +527,10 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
 
     }

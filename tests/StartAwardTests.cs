@@ -36,6 +36,11 @@ public class StartAwardTests
         foreach (int ball in new[] { 12, 3, 45 }) browser.Click("LinkButton" + ball);
         Assert.Equal(new[] { "12", "3", "45", "", "", "", "" }, Boxes(browser.Page));
         Assert.Equal("12|3|45|0|0|0|0|||||||0", Draw(coNo));
+
+        // Opened again, the page goes on with the fourth box.
+        browser.Get("WebStartAward.aspx");
+        browser.Click("LinkButton9");
+        Assert.Equal("12|3|45|9|0|0|0|||||||0", Draw(coNo));
     }
 
     [Fact]
@@ -102,6 +107,25 @@ public class StartAwardTests
         Assert.Equal("70 和 和 和 小 双", Traits(done));
         Assert.Equal("1|2|3|4|5|6|49|70|he|he|he|xa|sa|1", Draw(coNo));
         Assert.DoesNotContain("name=\"TmOk\"", done.Html);
+
+        // Once prizes are calculated, submitting other numbers saves nothing and finishes nothing.
+        site.Sql($"UPDATE TmNoDate SET WinState=2 WHERE CoNo='{coNo}'");
+        selects["SelTm1"] = "7";
+        Assert.Empty(browser.Post(browser.Get("WebStartAward.aspx"), selects).Alerts);
+        Assert.Equal("1|2|3|4|5|6|49|70|he|he|he|xa|sa|2", Draw(coNo));
+    }
+
+    [Fact]
+    public void AnotherLevelsPostbackOfThePageSavesNoBallAndFinishesNoDraw()
+    {
+        Browser admin = OpenDraw(out string coNo);
+        site.AddChain(coNo, "x");
+        Browser shareholder = site.SignIn("Sx" + coNo);
+        Dictionary<string, string> selects = new Dictionary<string, string> { ["ButTmSub"] = "提交" };
+        for (int i = 1; i <= 7; i++) selects["SelTm" + i] = i.ToString();
+        shareholder.Post(admin.Page, selects);
+        shareholder.Post(admin.Page, new Dictionary<string, string> { ["__EVENTTARGET"] = "LinkButton9", ["__EVENTARGUMENT"] = "" });
+        Assert.Equal("|||||||||||||0", Draw(coNo));
     }
 
     [Fact]
