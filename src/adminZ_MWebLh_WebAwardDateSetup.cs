@@ -214,33 +214,36 @@ public class adminZ_MWebLh_WebAwardDateSetup : global::System.Web.UI.Page, globa
             return;
         }
         // Only level "0" administrators may continue. Everyone else is sent back one page by
-        // script, and nothing is loaded or saved.
+        // script, and the request ends here, so nothing is loaded or saved.
         if (Session["AdminLevel"].ToString() != "0") {
             Response.Write("<script>history.back()</script>");
-            return;
+            Response.End();
         }
         string whereStr = "";
         // Fields are filled only on the first request, so a postback keeps what the user typed
         // instead of overwriting it with stored values.
         if (!this.Page.IsPostBack) {
             myConnection.Open();
-            string id = Request.Params["Id"];
-            if (string.IsNullOrEmpty(id)) {
-                whereStr = "";
-                // A new record starts with the two-digit year as its number and today's date, both
-                // in the application's time zone rather than the server clock.
-                Ttmwinno.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yy");
-                Ttmwindate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd");
-            } else {
-                int sysId;
-                // A non-numeric Id skips loading, so the form shows empty fields. A later save
-                // still takes the update branch and re-parses the Id.
-                if (int.TryParse(id, out sysId)) {
-                    whereStr = "and SysId=" + sysId;
-                    DataShow(whereStr);
+            try {
+                string id = Request.Params["Id"];
+                if (string.IsNullOrEmpty(id)) {
+                    whereStr = "";
+                    // A new record starts with the two-digit year as its number and today's date, both
+                    // in the application's time zone rather than the server clock.
+                    Ttmwinno.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yy");
+                    Ttmwindate.Text = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd");
+                } else {
+                    int sysId;
+                    // A non-numeric Id skips loading, so the form shows empty fields. A later save
+                    // still takes the update branch and re-parses the Id.
+                    if (int.TryParse(id, out sysId)) {
+                        whereStr = "and SysId=" + sysId;
+                        DataShow(whereStr);
+                    }
                 }
+            } finally {
+                myConnection.Close();
             }
-            myConnection.Close();
         }
     }
     
@@ -346,6 +349,7 @@ public class adminZ_MWebLh_WebAwardDateSetup : global::System.Web.UI.Page, globa
             // cannot end the script string literal early.
             Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         } catch (global::System.Exception ex) {
+            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

@@ -70,6 +70,16 @@ public class SignInAndDrawSetupTests
     }
 
     [Fact]
+    public void AnotherLevelsPostbackOfTheFormSavesNoDraw()
+    {
+        string coNo = site.NewCompany();
+        site.AddChain(coNo, "x");
+        Page form = site.SignIn("a" + coNo).Page;
+        site.SignIn("Sx" + coNo).Post(form, DrawForm("7", "x"));
+        Assert.Equal("0", site.Sql($"SELECT count(*) FROM TmNoDate WHERE CoNo='{coNo}'"));
+    }
+
+    [Fact]
     public void ANonNumericDrawNumberIsAnsweredWithTheErrorAlertAndNothingSaved()
     {
         string coNo = site.NewCompany();
