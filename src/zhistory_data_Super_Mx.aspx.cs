@@ -60,8 +60,14 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
             if (Page.IsPostBack == false)
             {
                 myConnection.Open();
-                ImageShow(NowPage);
-                myConnection.Close();
+                try
+                {
+                    ImageShow(NowPage);
+                }
+                finally
+                {
+                    myConnection.Close();
+                }
             }
         }
         catch (System.Data.OleDb.OleDbException Excp)
@@ -202,13 +208,17 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
         if (Request.QueryString["TmTypeId"] != null && Request.QueryString["TmTypeId"].ToString() != "")
         {
-            WhereSql = " AND TmTypeId = '" + SqlText(Request.QueryString["TmTypeId"].ToString()) + "'";
+            WhereSql = " AND TmTypeId = '" + SqlText(Request.QueryString["TmTypeId"].ToString()) + "'" + WhereSql;
         }
 
 
         if (Request.QueryString["UserId"] != null && Request.QueryString["UserId"].ToString() != "")
         {
             WhereSql = WhereSql + " = '" + SqlText(Request.QueryString["UserId"].ToString()) + "'";
+        }
+        else
+        {
+            WhereSql = WhereSql + " is not null";
         }
 
         WhereSql = WhereSql + " and (tmDate >= '" + SqlText(Request.QueryString["date_start"].ToString()) + "' and tmDate <= '" + SqlText(Request.QueryString["date_end"].ToString()) + "') ";
@@ -548,7 +558,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
                 MyDataImageS = new HtmlTableCell();
                 MyDataImageS.ColSpan = 2;
-                MyDataImageS.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + Double.Parse(myReader["PercentNumJe_s"].ToString()).ToString("#") + "</P>";
+                MyDataImageS.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + (myReader["PercentNumJe_s"].ToString() == "" ? 0 : Double.Parse(myReader["PercentNumJe_s"].ToString())).ToString("#") + "</P>";
                 MyDataRowS.Controls.Add(MyDataImageS);
 
                 MyDataRowS.Attributes.Add("class", "m_rig_to");

@@ -94,6 +94,14 @@ public class ReportTests
         Assert.Equal("2", second.Selected("DDPage"));
         Assert.Equal(new[] { "Mx" + coNo, "1 10:00:00", "特码", "A", "第26001期 12 @ 42 普通输入", "100", "29", "1", "1", "30", "2", "6" }, second.Rows()[0]);
         Assert.Equal(new[] { "小计", "2", "140", "38", "2", "40", "8" }, second.Rows()[2]);
+
+        // A bet type and an account together; then an account with no bets of the game.
+        site.Sql($"UPDATE tmWinManage SET TmTypeId='B' WHERE CoNo='{coNo}' AND tmDateNo='26002'");
+        Page typeB = browser.Get(url + "&TmTypeId=B");
+        Assert.Equal(new[] { "小计", "10", "100", "", "10", "10", "2" }, typeB.Rows()[10]);
+        Page none = browser.Get($"zhistory_data_Super_Mx.aspx?Userid=Sy{coNo}&AdminLevel=0&{Range}&ctype=TM&wtype=ZH");
+        Assert.Empty(none.Alerts);
+        Assert.Equal(new[] { "总计", "0", "", "", "", "", "" }, none.Rows()[1]);
     }
 
     [Fact]
