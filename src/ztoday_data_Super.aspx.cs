@@ -43,7 +43,6 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
                 //打开数据库
                 myConnection.Open();
                 ImageShow(NowPage);
-                myConnection.Close();
             }
 
         }
@@ -54,6 +53,10 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
         catch (Exception Ex)
         {
             Response.Write("<script>alert('错误信息！ " + Ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
     }
 
@@ -143,7 +146,7 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
         DataSet myds = new DataSet();
         OleDbDA1.Fill(myds, "V_TmWinManage");
 
-        Double SetPageNumber = myds.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+        Double SetPageNumber = Math.Ceiling(myds.Tables["V_TmWinManage"].Rows.Count / (Double)(PageRow * PageCol));
 
         if (!Page.IsPostBack)
         {
@@ -157,6 +160,7 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
             if (LNowPage > SetPageNumber)
             {
                 DDPage.Value = SetPageNumber.ToString();
+                NowPage = (Int32)SetPageNumber;
             }
             else
             {
@@ -178,18 +182,18 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
                     HtmlTableCell MyCell = new HtmlTableCell();
                     if (LAdminLevel >= 3)
                     {
-                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_data_User.aspx?Userid=" + dy["Userid"].ToString() + "&AdminLevel=" + (LAdminLevel + 1).ToString() + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">" + dy["UserId"].ToString() + "</a></P>";
+                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_data_User.aspx?Userid=" + HttpUtility.UrlEncode(dy["Userid"].ToString()) + "&AdminLevel=" + (LAdminLevel + 1).ToString() + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">" + HttpUtility.HtmlEncode(dy["UserId"].ToString()) + "</a></P>";
                     }
                     else
                     {
-                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_data_Super.aspx?Userid=" + dy["Userid"].ToString() + "&AdminLevel=" + (LAdminLevel + 1).ToString() + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">" + dy["UserId"].ToString() + "</a></P>";
+                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_data_Super.aspx?Userid=" + HttpUtility.UrlEncode(dy["Userid"].ToString()) + "&AdminLevel=" + (LAdminLevel + 1).ToString() + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">" + HttpUtility.HtmlEncode(dy["UserId"].ToString()) + "</a></P>";
                     }
                     MyRow.Controls.Add(MyCell);
                     MyCell = new HtmlTableCell();
-                    MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + dy["username"].ToString() + "</P>";
+                    MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(dy["username"].ToString()) + "</P>";
                     MyRow.Controls.Add(MyCell);
                     MyCell = new HtmlTableCell();
-                    MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + dy["Adminname"].ToString() + "</P>";
+                    MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + HttpUtility.HtmlEncode(dy["Adminname"].ToString()) + "</P>";
                     MyRow.Controls.Add(MyCell);
                     MyCell = new HtmlTableCell();
                     MyCell.InnerHtml = "<P  class=\"tdbg\"   align=\"right\">" + dy["tmnumber"].ToString() + "</P>";
@@ -219,7 +223,7 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
                     }
                     else
                     {
-                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_chip_sum.aspx?Userid=" + dy["Userid"].ToString() + "&Class_id=" + dy["Class_id"].ToString() + "&AdminLevel=" + LAdminLevel + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">合计</a> /  <a href=\"ztoday_chip.aspx?Class_id=" + dy["Class_id"].ToString() + "&AdminLevel=" + LAdminLevel + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">明细</a></P>";
+                        MyCell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><a href=\"ztoday_chip_sum.aspx?Userid=" + HttpUtility.UrlEncode(dy["Userid"].ToString()) + "&Class_id=" + dy["Class_id"].ToString() + "&AdminLevel=" + LAdminLevel + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">合计</a> /  <a href=\"ztoday_chip.aspx?Class_id=" + dy["Class_id"].ToString() + "&AdminLevel=" + LAdminLevel + "&ctype=" + HttpUtility.UrlEncode(ctype.ToString()) + "&wtype=" + HttpUtility.UrlEncode(Request.QueryString["wtype"].ToString()) + "\">明细</a></P>";
                     }
                     MyRow.Controls.Add(MyCell);
                    //赋值count数量

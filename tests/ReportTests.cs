@@ -35,11 +35,12 @@ public class ReportTests
     {
         string coNo = Company(Today);
         site.Settle("tm", coNo, "x", "25001", "2025-12-01", 999, 999);
+        site.Sql($"UPDATE ManageUser SET AdminName='<i>x</i>' WHERE AdminId='Sx{coNo}'");
         Browser browser = site.SignIn("a" + coNo);
         Page top = browser.Get("ztoday_data_Super.aspx?ctype=ZH&wtype=ZH");
         Assert.Equal("管理员", top.Span("TableTit"));
         Assert.Equal(4, top.Rows().Count);
-        Assert.Equal(new[] { "Sx" + coNo, "NSx" + coNo, "Na" + coNo, "2", "140", "38", "2", "40", "2", "14", "合计 / 明细" }, top.Rows()[0]);
+        Assert.Equal(new[] { "Sx" + coNo, "<i>x</i>", "Na" + coNo, "2", "140", "38", "2", "40", "2", "14", "合计 / 明细" }, top.Rows()[0]);
         Assert.Equal(new[] { "Sy" + coNo, "NSy" + coNo, "Na" + coNo, "1", "50", "-21", "1", "-20", "2", "5", "合计 / 明细" }, top.Rows()[1]);
         Assert.Equal(new[] { "小计", "3", "190", "17", "3", "20", "", "19", "" }, top.Rows()[2]);
         Assert.Equal(new[] { "总计", "3", "190", "17", "3", "20", "", "19", "" }, top.Rows()[3]);
