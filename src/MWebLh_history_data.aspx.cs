@@ -83,7 +83,6 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
             myConnection.Open();
             ImageShow(NowPage);                                              /// 显示当前页
             ImageSum();
-            myConnection.Close();
         }
         catch (OleDbException exc)
         {
@@ -94,6 +93,10 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
         catch (Exception exc)
         {
             Response.Write("<script>alert('错误信息！ " + exc.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
     }
     private void ImageShow(int LNowPage)
@@ -128,9 +131,8 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
         Image_Ada.SelectCommand.Parameters.AddWithValue("?", Convert.ToString(Session["CoNo"]));
         DataSet Image_Set = new DataSet();
         Image_Ada.Fill(Image_Set, "V_TmWinManage");
-        // Integer division plus one, so there is always at least one page. For example, 25 rows at
-        // 10 per page gives 25/10+1 = 3 pages, and 0 rows gives 1 page.
-        double pages = Image_Set.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+        // Rounded up: 25 rows at 10 per page give 3 pages, 20 rows give 2, and 0 rows give none.
+        double pages = Math.Ceiling(Image_Set.Tables["V_TmWinManage"].Rows.Count / (double)(PageRow * PageCol));
         // The page dropdown is filled only on the first request. On postbacks it keeps its
         // view-state items.
         if (!Page.IsPostBack)
@@ -141,7 +143,7 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
                 int j = i + 1;
                 DDPage.Items.Add(j.ToString());
             }
-            if (LNowPage > pages) DDPage.Value = pages.ToString();
+            if (LNowPage > pages) { DDPage.Value = pages.ToString(); NowPage = (int)pages; }
             else DDPage.Value = LNowPage.ToString();
         }
 

@@ -44,7 +44,6 @@ public partial class adminZ_MWebLh_zhistory_data_Super : System.Web.UI.Page
                 myConnection.Open();
 
                 ImageShow(NowPage);
-                myConnection.Close();
             }
 
 
@@ -58,6 +57,10 @@ public partial class adminZ_MWebLh_zhistory_data_Super : System.Web.UI.Page
         catch (Exception LO_E)
         {
             Response.Write("<script>alert('错误信息！ " + LO_E.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
     }
 
@@ -148,7 +151,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super : System.Web.UI.Page
         AddSqlParams(LC_Ado.SelectCommand, vWhereParams);
         DataSet LDsPageCode = new DataSet();
         LC_Ado.Fill(LDsPageCode, "V_TmWinManage");
-        decimal vPageCount = LDsPageCode.Tables["V_TmWinManage"].Rows.Count / (PageRow * PageCol) + 1;
+        decimal vPageCount = Decimal.Ceiling(LDsPageCode.Tables["V_TmWinManage"].Rows.Count / (decimal)(PageRow * PageCol));
         //当前页处理-----On
 
         if (!this.Page.IsPostBack)
@@ -160,7 +163,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super : System.Web.UI.Page
                 int j = i + 1;
                 DDPage.Items.Add(j.ToString());
             }
-            if (LNowPage > vPageCount) { DDPage.Value = vPageCount.ToString(); }
+            if (LNowPage > vPageCount) { DDPage.Value = vPageCount.ToString(); NowPage = (int)vPageCount; }
             else
             { DDPage.Value = LNowPage.ToString(); }
         }

@@ -47,8 +47,14 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
             if (!Page.IsPostBack)
             {
                 myConnection.Open();
-                ImageShow(NowPage);
-                myConnection.Close();
+                try
+                {
+                    ImageShow(NowPage);
+                }
+                finally
+                {
+                    myConnection.Close();
+                }
             }
 
         }
