@@ -342,15 +342,14 @@ public class adminZ_MWebLh_WebAwardDateSetup : global::System.Web.UI.Page, globa
             if (affected >= 1) {
                 Response.Write("<script>alert('设置完成！')</script>");
             }
-            myConnection.Close();
         } catch (global::System.Data.OleDb.OleDbException ex) {
-            myConnection.Close();
             // Single quotes and line breaks in the message are replaced with spaces so the text
             // cannot end the script string literal early.
             Response.Write("<script>alert('提示信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         } catch (global::System.Exception ex) {
-            myConnection.Close();
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        } finally {
+            myConnection.Close();
         }
     }
 }
