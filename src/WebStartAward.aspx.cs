@@ -317,7 +317,7 @@ public partial class adminZ_MWebLh_WebStartAward : System.Web.UI.Page
 
             TextBox tempText = (TextBox)FindControl("TextBox" + TmNoN.Text);
 
-            tempText.Text = e.CommandName.ToString();
+            tempText.Text = e.CommandName;
 
             // Boxes not yet filled are sent as "0". After three clicks, for example, the values
             // passed are a, b, c, 0, 0, 0, 0.

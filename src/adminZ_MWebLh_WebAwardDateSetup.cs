@@ -248,10 +248,9 @@ public class adminZ_MWebLh_WebAwardDateSetup : global::System.Web.UI.Page, globa
     }
     
     private void DataShow(string vWhereStr) {
-        string sql = "";
         // Every read is limited to the session's company, so an Id that belongs to another company
         // returns no row.
-        sql = "SELECT SysId, tmwinno, tmwindate,  tmwinName,tmwinstart,tmwinzmend, tmwinend, CoNo,TmDate,Manageid,ManageName,CoNo,WinState,ManageDate  FROM TmNoDate  where CoNo = '" + Session["CoNo"].ToString() + "' " + vWhereStr;
+        string sql = "SELECT SysId, tmwinno, tmwindate,  tmwinName,tmwinstart,tmwinzmend, tmwinend, CoNo,TmDate,Manageid,ManageName,CoNo,WinState,ManageDate  FROM TmNoDate  where CoNo = '" + Session["CoNo"].ToString() + "' " + vWhereStr;
         global::System.Data.DataSet dataSet = new global::System.Data.DataSet();
         ClsDataManage dataManage = new ClsDataManage(Application["TimeZone"].ToString());
         dataManage.SetMyConnection = myConnection;

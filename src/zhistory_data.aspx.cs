@@ -43,10 +43,9 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
         // any other value.
         mGT = Request.QueryString["gt"].ToLower();
 
-        String PageRow1 = Application["MyShowPageRowNumber"].ToString();
         // This is parsed outside the try block, so a non-numeric setting is not caught by the
         // alerts below.
-        PageRow = int.Parse(PageRow1);
+        PageRow = int.Parse(Application["MyShowPageRowNumber"].ToString());
 
         myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
 
@@ -184,7 +183,7 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
                     // DayOfWeek is 0 for Sunday, which matches the order of LDayOfWeek.
                     int week = (int)dt.DayOfWeek;
 
-                    TableC.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + DateTime.Parse(Image_Row["TmDate"].ToString()).ToString("MM月dd日  ", null) + LDayOfWeek[week] + "</P>";
+                    TableC.InnerHtml = "<P  class=\"tdbg\" align=\"center\">" + dt.ToString("MM月dd日  ", null) + LDayOfWeek[week] + "</P>";
                     TableR.Controls.Add(TableC);
                     TableC = new HtmlTableCell();
                     TableC.InnerHtml = "<P class=\"tdbg\"  align=\"center\">" + Image_Row["tmDateNo"].ToString() + "</P>";
@@ -237,8 +236,7 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
         TableR.Controls.Add(TableC);
 
         TableC = new HtmlTableCell();
-        double zz = double.Parse(zTmWin.ToString());
-        TableC.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + zz.ToString("#,###.00") + "</P>";
+        TableC.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + zTmWin.ToString("#,###.00") + "</P>";
         TableR.Controls.Add(TableC);
 
 
@@ -359,7 +357,7 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
             HtmlTableCell TableC;
             // The four rows that are not data rows are the two header rows, the page subtotal row
             // and the grand total row. Data rows start at index 2.
-            int tableallrows = int.Parse(TableA.Rows.Count.ToString()) - 4;
+            int tableallrows = TableA.Rows.Count - 4;
             int tablerows = 2;
             int tablecols = 0;
             for (int i = 0; i < tableallrows; i++)

@@ -24,11 +24,10 @@ public partial class adminZ_MWebLh_zhistory_data_Super : System.Web.UI.Page
         LStSystemItem.SqlConn = Application["MySqlConn"].ToString();
 
         //后台权限验证-----On
-        if (!LStSystemItem.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) { return; };
+        if (!LStSystemItem.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) { return; }
         //后台权限验证-----Off
 
-        String AccStr = Application["MyShowPageRowNumber"].ToString();
-        PageRow = int.Parse(AccStr);
+        PageRow = int.Parse(Application["MyShowPageRowNumber"].ToString());
 
         date_start.Text = Request.QueryString["date_start"].ToString();
         date_end.Text = Request.QueryString["date_end"].ToString();

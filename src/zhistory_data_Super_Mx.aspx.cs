@@ -32,8 +32,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
         try
         {
             //每页行数
-            string vp = Application["MyShowPageRowNumber"].ToString();
-            this.PageRow = int.Parse(vp);
+            this.PageRow = int.Parse(Application["MyShowPageRowNumber"].ToString());
             //
             this.myConnection = new System.Data.OleDb.OleDbConnection(Application["MySqlConn"].ToString());
             SystemItemClass mySysClass = new SystemItemClass(Application["TimeZone"].ToString());
@@ -94,10 +93,8 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
     {
         try
         {
-            Int64 vPageCount = 0;        //分页总数Long型
-
-            vPageCount = Convert.ToInt64(Decimal.Ceiling(vGetRecordCount / (decimal)vPageRowCount));
-            Int64 vPageNo = Convert.ToInt64(Decimal.Ceiling((decimal)(vRecordStartId + 1) / (decimal)vPageRowCount));
+            Int64 vPageCount = Convert.ToInt64(Decimal.Ceiling(vGetRecordCount / (decimal)vPageRowCount));
+            Int64 vPageNo = Convert.ToInt64(Decimal.Ceiling((decimal)(vRecordStartId + 1) / vPageRowCount));
 
             if (Page.IsPostBack == false)
             {
@@ -252,7 +249,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
         /////////////权限判断(START)////////////	
         if (int.Parse(Session["AdminLevel"].ToString()) > vAdminLevelAdm)
         {
-            Response.Write(("<script>history.back()</script>"));
+            Response.Write("<script>history.back()</script>");
             return;
         }
         /////////////权限判断(END)////////////	
@@ -263,8 +260,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
         try
         {
-            string sqlCmd = "";
-            sqlCmd = "SELECT  sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmje, TmTypePl,  " +
+            string sqlCmd = "SELECT  sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmje, TmTypePl,  " +
             vFiles +
             " tmwin, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo,Tmwin,UserLevel AS UserLevelA " +
             " FROM v_zhwinmanage WHERE " +
@@ -375,7 +371,6 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
 
                         MyDataImage = new HtmlTableCell();
-                        double vTmWinje = Double.Parse(myRow["tmwinje"].ToString());
                         if (double.Parse(myRow["Tmwin"].ToString()) == 1)
                         {
                             MyDataImage.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + myRow["tmwinje"].ToString() + "</P>";
@@ -447,7 +442,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
             MyDataImageS = new HtmlTableCell();
             MyDataImageS.ColSpan = 2;
-            MyDataImageS.InnerHtml = "<P   class=\"tdbg\" align=\"right\">" + double.Parse(sDbltmFsjesum.ToString()).ToString("#,###") + "</P>";
+            MyDataImageS.InnerHtml = "<P   class=\"tdbg\" align=\"right\">" + sDbltmFsjesum.ToString("#,###") + "</P>";
             MyDataRowS.Controls.Add(MyDataImageS);
 
 
@@ -457,7 +452,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
             MyDataImageS = new HtmlTableCell();
             MyDataImageS.ColSpan = 2;
-            MyDataImageS.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + double.Parse(sPercentNumJesum.ToString()).ToString("#,###") + "</P>";
+            MyDataImageS.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + sPercentNumJesum.ToString("#,###") + "</P>";
             MyDataRowS.Controls.Add(MyDataImageS);
 
             MyDataRowS.Attributes.Add("class", "m_rig_re");

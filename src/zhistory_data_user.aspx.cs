@@ -20,8 +20,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
        
         try
         {
-            string Pagerow = Application["MyShowPageRowNumber"].ToString();
-            PageRow = int.Parse(Pagerow);
+            PageRow = int.Parse(Application["MyShowPageRowNumber"].ToString());
 
             myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
 
@@ -86,11 +85,8 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
     {
         try
         {
-            long vPageSum = 0;
-            long vPageNow;
-
-            vPageSum = (long)Decimal.Ceiling((decimal)vGetRecordCount / (decimal)vPageRowCount);
-            vPageNow = (long)Decimal.Ceiling((decimal)vRecordStartId / (decimal)vPageRowCount) + 1;
+            long vPageSum = (long)Decimal.Ceiling((decimal)vGetRecordCount / vPageRowCount);
+            long vPageNow = (long)Decimal.Ceiling((decimal)vRecordStartId / vPageRowCount) + 1;
 
             if (!Page.IsPostBack)
             {
@@ -126,8 +122,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
     private void ImageShow(int LNowPage)
     {
-        int AdminLevel = 0;
-        AdminLevel = int.Parse(Session["AdminLevel"].ToString());
+        int AdminLevel = int.Parse(Session["AdminLevel"].ToString());
         string MyDsql="";
 
         switch (AdminLevel)
@@ -174,11 +169,9 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
         try
         {
-            string MyWhereSql = "";
-            MyWhereSql = " and (tmDate >= '" + SqlText(Request.QueryString["date_start"].ToString()) + "' and tmDate <= '" + SqlText(Request.QueryString["date_end"].ToString()) + "') ";
+            string MyWhereSql = " and (tmDate >= '" + SqlText(Request.QueryString["date_start"].ToString()) + "' and tmDate <= '" + SqlText(Request.QueryString["date_end"].ToString()) + "') ";
 
-            string listctype;
-            listctype = "";
+            string listctype = "";
             if (Request.QueryString["ctype"] != null)
                 listctype = Request.QueryString["ctype"];
 
@@ -198,13 +191,10 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
             }
 
 
-            string MySql;
-            MySql = "";
-            MySql = "SELECT  sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmje, TmTypePl, TmTypeFs,tmwin,tmwinje," + MyDsql
+            string MySql = "SELECT  sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmje, TmTypePl, TmTypeFs,tmwin,tmwinje," + MyDsql
             + "  UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo, tmwinje,tmjesum,tmfsje,Tmwin ,UserLevel AS UserLevelA  FROM v_zhwinmanage as ta1 WHERE  CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%' and UserId='" + SqlText(Request.QueryString["UserId"]) + "'  " + MyWhereSql + "  ORDER BY tmSysNo DESC ";
 
-            String SqlSum;
-            SqlSum = " CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%' and UserId='" + SqlText(Request.QueryString["UserId"]) + "'  " + MyWhereSql + "    ";
+            String SqlSum = " CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%' and UserId='" + SqlText(Request.QueryString["UserId"]) + "'  " + MyWhereSql + "    ";
 
             DataSet myinfoDataSet = new DataSet();
             ClsDataManage mysele = new ClsDataManage(Application["TimeZone"].ToString());
@@ -216,8 +206,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
             mysele.GetDataSetList(ref myinfoDataSet, MySql, RecordStart, RecordStop);
 
-            long RecordCount;
-            RecordCount = mysele.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + SqlSum);
+            long RecordCount = mysele.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + SqlSum);
 
             ShowPageNo(PageRow * PageCol, RecordStart, RecordCount);
 
@@ -244,8 +233,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
 
                         mycell = new HtmlTableCell();
 
-                        string mytmType;
-                        mytmType = "";
+                        string mytmType = "";
                         switch (mydateinfo["tmnouser"].ToString())
                         {
                             case "0":
@@ -285,8 +273,6 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        double CHK_tmwinje;
-                        CHK_tmwinje = double.Parse(mydateinfo["tmwinje"].ToString());
                         if (double.Parse(mydateinfo["Tmwin"].ToString()) == 1)
                         {
                             mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["tmwinje"].ToString() + "</P>";
@@ -308,16 +294,13 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                         mycell = new HtmlTableCell();
                         mycell.InnerHtml = "<P  class=\"tdbg\" >" + mydateinfo["tmfsjeMange"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
-                        myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
                         mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydateinfo["tmwinjeMange"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
-                        myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
                         mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydateinfo["TmOutJe"].ToString() + "</P>";
-                        myrow.Controls.Add(mycell);
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
@@ -479,8 +462,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                 myrow.Controls.Add(mycell);
 
                 mycell = new HtmlTableCell();
-                double mytmwinjesum;
-                mytmwinjesum = 0;
+                double mytmwinjesum = 0;
                 if (mysumreader["tmwinjesum"].ToString() != "") mytmwinjesum = double.Parse(mysumreader["tmwinjesum"].ToString());
                 mycell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + mytmwinjesum.ToString("#") + "</P>";
                 myrow.Controls.Add(mycell);

@@ -24,8 +24,7 @@ public partial class adminZ_MWebLh_ztoday_data_Super : System.Web.UI.Page
             return;
 
         //从配置文件中将每页需要显示的纪录数赋值PageRow
-        string SViewPage = Application["MyShowPageRowNumber"].ToString();
-        PageRow = Int32.Parse(SViewPage);
+        PageRow = Int32.Parse(Application["MyShowPageRowNumber"].ToString());
         try
         {
             //得到纪录指针
