@@ -157,11 +157,11 @@ public partial class adminZ_MWebLh_zhistory_data : System.Web.UI.Page
             {
                 // This is the absolute index of the row in the result set. For example, page 3
                 // with i = 4 and PageRow 10 gives 10*1*2 + 4*1 + 0 = 24.
-                int dubi_Row = PageRow * PageCol * (NowPage - 1) + i * PageCol + j;
-                if (dubi_Row < Image_Set.Tables["V_TmWinManage"].Rows.Count && dubi_Row > -1)
+                int RowIndex = PageRow * PageCol * (NowPage - 1) + i * PageCol + j;
+                if (RowIndex < Image_Set.Tables["V_TmWinManage"].Rows.Count && RowIndex > -1)
                 {
 
-                    DataRow Image_Row = Image_Set.Tables["V_TmWinManage"].Rows[dubi_Row];
+                    DataRow Image_Row = Image_Set.Tables["V_TmWinManage"].Rows[RowIndex];
 
 
                     TableC = new HtmlTableCell();

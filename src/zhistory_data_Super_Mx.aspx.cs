@@ -158,7 +158,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
         int vAdminLevelAdm = 0;         //管理权限
 
         String WhereSql = "";
-        String vFiles = "";
+        String vFields = "";
 
         if (Request.QueryString["AdminLevel"] == null || Request.QueryString["AdminLevel"] == "")
         {
@@ -176,24 +176,24 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
             case 0:
                 WhereSql = " AND AdminIdA ";
 
-                vFiles = "TmTypeFsA as TmTypeFs, tmwinjeA as tmwinje ,tmfsjeA as tmfsje,(tmwinjeA - tmfsjeA) as tmjesum,PercentNumA as PercentNum,(tmwinjeA * PercentNumA / 10) as PercentNumJe,";
+                vFields = "TmTypeFsA as TmTypeFs, tmwinjeA as tmwinje ,tmfsjeA as tmfsje,(tmwinjeA - tmfsjeA) as tmjesum,PercentNumA as PercentNum,(tmwinjeA * PercentNumA / 10) as PercentNumJe,";
                 break;
 
 
             case 1:
                 WhereSql = " AND AdminIdB ";
-                vFiles = "TmTypeFsB as TmTypeFs, tmwinjeB as tmwinje ,tmfsjeB as tmfsje,(tmwinjeB - tmfsjeB) as tmjesum,PercentNumB as PercentNum,(tmwinjeB * PercentNumB / 10) as PercentNumJe,";
+                vFields = "TmTypeFsB as TmTypeFs, tmwinjeB as tmwinje ,tmfsjeB as tmfsje,(tmwinjeB - tmfsjeB) as tmjesum,PercentNumB as PercentNum,(tmwinjeB * PercentNumB / 10) as PercentNumJe,";
                 break;
 
             case 2:
                 WhereSql = " AND AdminIdC ";
-                vFiles = "TmTypeFsC as TmTypeFs, tmwinjeC as tmwinje ,tmfsjeC as tmfsje,(tmwinjeC - tmfsjeC) as tmjesum,PercentNumC as PercentNum,(tmwinjeC * PercentNumC / 10) as PercentNumJe,";
+                vFields = "TmTypeFsC as TmTypeFs, tmwinjeC as tmwinje ,tmfsjeC as tmfsje,(tmwinjeC - tmfsjeC) as tmjesum,PercentNumC as PercentNum,(tmwinjeC * PercentNumC / 10) as PercentNumJe,";
                 break;
 
 
             case 3:
                 WhereSql = " AND AdminId ";
-                vFiles = "TmTypeFsD as TmTypeFs, tmwinjeD as tmwinje ,tmfsjeD as tmfsje,(tmwinjeD - tmfsjeD) as tmjesum,PercentNum as PercentNum,(tmwinjeD * PercentNum / 10) as PercentNumJe,";
+                vFields = "TmTypeFsD as TmTypeFs, tmwinjeD as tmwinje ,tmfsjeD as tmfsje,(tmwinjeD - tmfsjeD) as tmjesum,PercentNum as PercentNum,(tmwinjeD * PercentNum / 10) as PercentNumJe,";
                 break;
 
 
@@ -261,7 +261,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
         try
         {
             string sqlCmd = "SELECT  sysid,tmSysNo,TmClassId,TmClassName, tmnouser,tmDateNo, TmTypeId, tmno, tmje, TmTypePl,  " +
-            vFiles +
+            vFields +
             " tmwin, UserId, username, userDate, ManageId, ManageDate, ManageOver,  TmTypeName, tmnoMemo,Tmwin,UserLevel AS UserLevelA " +
             " FROM v_zhwinmanage WHERE " +
             " CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%'" + WhereSql + "  ORDER BY tmSysNo  DESC ";
@@ -271,16 +271,16 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
 
             DataSet myDataSet = new DataSet();
-            ClsDataManage myMange = new ClsDataManage(Application["TimeZone"].ToString());
-            myMange.SetMyConnection = myConnection;
+            ClsDataManage myManage = new ClsDataManage(Application["TimeZone"].ToString());
+            myManage.SetMyConnection = myConnection;
 
 
 
             int StartRecord = (LNowPage - 1) * this.PageRow * this.PageCol;     //设置分页开始值
             Int64 GetRecord = this.PageRow * PageCol;                    //设置分页查询值
-            myMange.GetDataSetList(ref myDataSet, sqlCmd, StartRecord, GetRecord);
+            myManage.GetDataSetList(ref myDataSet, sqlCmd, StartRecord, GetRecord);
             //计算记录总数
-            Int64 RecordCount = myMange.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + sqlCount);//得到选择条件的记录总数
+            Int64 RecordCount = myManage.GetRecordCount(this.Page, "v_zhwinmanage as t ", "where " + sqlCount);//得到选择条件的记录总数
             this.ShowPageNo(PageRow * PageCol, StartRecord, RecordCount);
 
 
@@ -475,8 +475,8 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
     ///输出总和
     /// </summary>
     /// <param name="vAdminLevelAdm">管理权限</param> 
-    /// <param name="vWhwereSql">选择判断条件</param> 
-    private void ImageSum(int vAdminLevelAdm, string vWhwereSql)
+    /// <param name="vWhereSql">选择判断条件</param> 
+    private void ImageSum(int vAdminLevelAdm, string vWhereSql)
     {
         HtmlTableCell MyDataImageS;   //定义字段
         HtmlTableRow MyDataRowS;
@@ -506,7 +506,7 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
             //开奖总额输出
             System.Data.OleDb.OleDbCommand myCommand = new System.Data.OleDb.OleDbCommand("SELECT   count(*) as rcount, sum(tmje) as tmjesum,  " +
                                   Sqls +
-                                  " FROM V_ZhWinManage  WHERE  CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%'" + vWhwereSql + "  ", this.myConnection);
+                                  " FROM V_ZhWinManage  WHERE  CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%'" + vWhereSql + "  ", this.myConnection);
 
             System.Data.OleDb.OleDbDataReader myReader = myCommand.ExecuteReader();
 

@@ -218,23 +218,23 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                     int TdCount = i * PageCol + j;
                     if (TdCount < myinfoDataSet.Tables[0].Rows.Count && TdCount > -1)
                     {
-                        DataRow mydateinfo = myinfoDataSet.Tables[0].Rows[TdCount];
+                        DataRow mydatainfo = myinfoDataSet.Tables[0].Rows[TdCount];
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><span color=\"#000080\">" + mydateinfo["tmSysNo"].ToString() + "  </span></br><span color=\"#800000\">" + System.DateTime.Parse(mydateinfo["userDate"].ToString()).ToString("HH:mm:ss") + "</span></P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"center\"><span color=\"#000080\">" + mydatainfo["tmSysNo"].ToString() + "  </span></br><span color=\"#800000\">" + System.DateTime.Parse(mydatainfo["userDate"].ToString()).ToString("HH:mm:ss") + "</span></P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"center\">" + mydateinfo["TmClassName"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"center\">" + mydatainfo["TmClassName"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P class=\"tdbg\" >" + Show_LetType[int.Parse(mydateinfo["UserLevelA"].ToString())] + "</P>";
+                        mycell.InnerHtml = "<P class=\"tdbg\" >" + Show_LetType[int.Parse(mydatainfo["UserLevelA"].ToString())] + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
 
                         string mytmType = "";
-                        switch (mydateinfo["tmnouser"].ToString())
+                        switch (mydatainfo["tmnouser"].ToString())
                         {
                             case "0":
                                 mytmType = "普通输入";
@@ -253,58 +253,58 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                                 break;
                         }
 
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"center\"><span color=\"#000000\">第" + mydateinfo["tmDateNo"].ToString() + "期 </span><span color=\"#800000\"> " + mydateinfo["tmnoMemo"].ToString() + " </span><span color=\"000000\"> @ </span><span color=\"#800000\">" + decimal.Parse(mydateinfo["TmTypePl"].ToString()).ToString("0.###") + "  </span><span color=\"#000080\">" + mytmType + "</span></P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"center\"><span color=\"#000000\">第" + mydatainfo["tmDateNo"].ToString() + "期 </span><span color=\"#800000\"> " + mydatainfo["tmnoMemo"].ToString() + " </span><span color=\"000000\"> @ </span><span color=\"#800000\">" + decimal.Parse(mydatainfo["TmTypePl"].ToString()).ToString("0.###") + "  </span><span color=\"#000080\">" + mytmType + "</span></P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["tmje"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydatainfo["tmje"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["tmjesum"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydatainfo["tmjesum"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["TmTypeFs"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydatainfo["TmTypeFs"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["tmfsje"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydatainfo["tmfsje"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        if (double.Parse(mydateinfo["Tmwin"].ToString()) == 1)
+                        if (double.Parse(mydatainfo["Tmwin"].ToString()) == 1)
                         {
-                            mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydateinfo["tmwinje"].ToString() + "</P>";
+                            mycell.InnerHtml = "<P  class=\"tdbg\"  align=\"right\">" + mydatainfo["tmwinje"].ToString() + "</P>";
                         }
                         else
                         {
-                            mycell.InnerHtml = "<P  class=\"tdbg_Win\"  align=\"right\">" + mydateinfo["tmwinje"].ToString() + "</P>";
+                            mycell.InnerHtml = "<P  class=\"tdbg_Win\"  align=\"right\">" + mydatainfo["tmwinje"].ToString() + "</P>";
                         }
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + mydateinfo["PercentNum"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + mydatainfo["PercentNum"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + mydateinfo["TmjePercent"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + mydatainfo["TmjePercent"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P  class=\"tdbg\" >" + mydateinfo["tmfsjeMange"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P  class=\"tdbg\" >" + mydatainfo["tmfsjeMange"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydateinfo["tmwinjeMange"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydatainfo["tmwinjeMange"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydateinfo["TmOutJe"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydatainfo["TmOutJe"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
                         mycell = new HtmlTableCell();
-                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydateinfo["TmGetJe"].ToString() + "</P>";
+                        mycell.InnerHtml = "<P class=\"tdbg\"  align=\"right\">" + mydatainfo["TmGetJe"].ToString() + "</P>";
                         myrow.Controls.Add(mycell);
 
 
@@ -314,16 +314,16 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
                         myrow.Attributes.Add("onmouseout", "light_bar(this,'out')");
 
                         ccount = ccount + 1;
-                        CsumTmje = CsumTmje + double.Parse(mydateinfo["tmje"].ToString());
-                        CsumTmjesum = CsumTmjesum + double.Parse(mydateinfo["tmjesum"].ToString());
-                        CsumTmwinje = CsumTmwinje + double.Parse(mydateinfo["tmwinje"].ToString());
-                        CsumTmfsje = CsumTmfsje + double.Parse(mydateinfo["tmfsje"].ToString());
+                        CsumTmje = CsumTmje + double.Parse(mydatainfo["tmje"].ToString());
+                        CsumTmjesum = CsumTmjesum + double.Parse(mydatainfo["tmjesum"].ToString());
+                        CsumTmwinje = CsumTmwinje + double.Parse(mydatainfo["tmwinje"].ToString());
+                        CsumTmfsje = CsumTmfsje + double.Parse(mydatainfo["tmfsje"].ToString());
 
-                        CsumTmjePercent = CsumTmjePercent + double.Parse(mydateinfo["TmjePercent"].ToString());
-                        CsumTmfsjeMange = CsumTmfsjeMange + double.Parse(mydateinfo["tmfsjeMange"].ToString());
-                        CsumTmwinjeMange = CsumTmwinjeMange + double.Parse(mydateinfo["tmwinjeMange"].ToString());
-                        CsumTmOutJe = CsumTmOutJe + double.Parse(mydateinfo["TmOutJe"].ToString());
-                        CsumTmGetJe = CsumTmGetJe + double.Parse(mydateinfo["TmGetJe"].ToString());
+                        CsumTmjePercent = CsumTmjePercent + double.Parse(mydatainfo["TmjePercent"].ToString());
+                        CsumTmfsjeMange = CsumTmfsjeMange + double.Parse(mydatainfo["tmfsjeMange"].ToString());
+                        CsumTmwinjeMange = CsumTmwinjeMange + double.Parse(mydatainfo["tmwinjeMange"].ToString());
+                        CsumTmOutJe = CsumTmOutJe + double.Parse(mydatainfo["TmOutJe"].ToString());
+                        CsumTmGetJe = CsumTmGetJe + double.Parse(mydatainfo["TmGetJe"].ToString());
                     }
                     if (myrow.Controls.Count > 0)
                         TableA.Rows.Add(myrow);
@@ -406,24 +406,24 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
             HtmlTableRow myrow;
             HtmlTableCell mycell;
 
-            string MyWhereSql = "";
+            string MySumSql = "";
             switch (vAdminLevel)
             {
                 case 0:
-                    MyWhereSql = " Round(sum( ta1.tmwinjeA)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeA)) as tmfsjeMange_sum,Round(sum( ta1.TmjePercentA)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeA)  -  sum( ta1.TmjePercentA) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeA)  -  sum( ta1.TmjePercentA) - sum( ta1.tmwinje)) as TmGetJe_sum ";
+                    MySumSql = " Round(sum( ta1.tmwinjeA)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeA)) as tmfsjeMange_sum,Round(sum( ta1.TmjePercentA)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeA)  -  sum( ta1.TmjePercentA) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeA)  -  sum( ta1.TmjePercentA) - sum( ta1.tmwinje)) as TmGetJe_sum ";
 
                     break;
                 case 1:
-                    MyWhereSql = " Round(sum( ta1.tmwinjeB)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeB)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentB)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeB)  -  sum( ta1.TmjePercentB) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeB)  -  sum( ta1.TmjePercentB) - sum( ta1.tmwinje)) as TmGetJe_sum ";
+                    MySumSql = " Round(sum( ta1.tmwinjeB)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeB)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentB)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeB)  -  sum( ta1.TmjePercentB) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeB)  -  sum( ta1.TmjePercentB) - sum( ta1.tmwinje)) as TmGetJe_sum ";
 
                     break;
 
                 case 2:
-                    MyWhereSql = " Round(sum( ta1.tmwinjeC)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeC)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentC)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeC)  -  sum( ta1.TmjePercentC) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeC)  -  sum( ta1.TmjePercentC) - sum( ta1.tmwinje)) as TmGetJe_sum ";
+                    MySumSql = " Round(sum( ta1.tmwinjeC)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeC)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentC)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeC)  -  sum( ta1.TmjePercentC) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeC)  -  sum( ta1.TmjePercentC) - sum( ta1.tmwinje)) as TmGetJe_sum ";
 
                     break;
                 case 3:
-                    MyWhereSql = " Round(sum( ta1.tmwinjeD)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeD)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentD)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeD)  -  sum( ta1.TmjePercentD) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeD)  -  sum( ta1.TmjePercentD) - sum( ta1.tmwinje)) as TmGetJe_sum ";
+                    MySumSql = " Round(sum( ta1.tmwinjeD)) as tmwinjeMange_sum,Round(sum( ta1.tmfsjeD)) as tmfsjeMange_sum, Round(sum( ta1.TmjePercentD)) as TmjePercent_sum,-Round( sum( ta1.tmwinjeD)  -  sum( ta1.TmjePercentD) ) as TmOutJe_sum ,Round( sum( ta1.tmwinjeD)  -  sum( ta1.TmjePercentD) - sum( ta1.tmwinje)) as TmGetJe_sum ";
 
                     break;
             }
@@ -432,7 +432,7 @@ public partial class adminZ_MWebLh_zhistory_data_user : System.Web.UI.Page
             OleDbCommand myselectsum = new OleDbCommand("SELECT  count(*) as rcount, "
             + " sum(ta1.tmje) as tmjesum, Round(sum(ta1.tmwinje)) as tmwinjesum, "
             + " Round(sum(ta1.tmjesum)) as tmjesum_s,Round(sum(ta1.tmfsje)) as tmfsje_s , "
-            + MyWhereSql
+            + MySumSql
             + " FROM V_ZhWinManage as ta1 WHERE  CoNo='" + Session["CoNo"] + "' and class_id like '" + Session["class_id"] + "%' and UserId='" + SqlText(Request.QueryString["UserId"]) + "'  " + vWhereSql + "  ", myConnection);
             OleDbDataReader mysumreader = myselectsum.ExecuteReader();
             while (mysumreader.Read())
