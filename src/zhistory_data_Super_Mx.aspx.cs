@@ -553,7 +553,12 @@ public partial class adminZ_MWebLh_zhistory_data_Super_Mx : System.Web.UI.Page
 
                 MyDataImageS = new HtmlTableCell();
                 MyDataImageS.ColSpan = 2;
-                MyDataImageS.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + (myReader["PercentNumJe_s"].ToString() == "" ? 0 : Double.Parse(myReader["PercentNumJe_s"].ToString())).ToString("#") + "</P>";
+                double vDblPercentNumJesum = 0;
+                if (myReader["PercentNumJe_s"].ToString() != "")
+                {
+                    vDblPercentNumJesum = double.Parse(myReader["PercentNumJe_s"].ToString());
+                }
+                MyDataImageS.InnerHtml = "<P  class=\"tdbg\" align=\"right\">" + vDblPercentNumJesum.ToString("#") + "</P>";
                 MyDataRowS.Controls.Add(MyDataImageS);
 
                 MyDataRowS.Attributes.Add("class", "m_rig_to");
